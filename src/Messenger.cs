@@ -1,0 +1,8 @@
+/// <summary>
+/// These delegate shapes cover Messenger listeners with zero to three arguments. A listener's type
+/// arguments must match the broadcast's.
+/// </summary>
+public delegate void Callback();
+public delegate void Callback<T>(T arg1);
+public delegate void Callback<T,U>(T arg1,U arg2);
+public delegate void Callback<T,U,V>(T arg1,U arg2,V arg3);
