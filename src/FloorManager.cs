@@ -26,11 +26,11 @@ public class FloorManager : MonoBehaviour {
 	}
 	void removeLevel(int x)
 	{
+		// The last tier re-adds every index, including ones still in the pool, and Remove only
+		// drops the first match, so the duplicates go first.
+		removeDuplicates();
 		availableLevels.Remove(x);
 		availableLevels.TrimExcess();
-		// Distinct is needed because the last tier re-adds every index, including ones still in
-		// the pool. Remove only drops the first match.
-		availableLevels = availableLevels.Distinct().ToList();
 	}
 	void removeDuplicates()
 	{

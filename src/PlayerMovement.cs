@@ -173,6 +173,7 @@ public class PlayerMovement : MonoBehaviour
 				// The values give sqrt(3*25) ≈ 8.66 upward speed and a peak of 75/50 = 1.5 units.
 				_velocity.y = Mathf.Sqrt(jumpHeight*-gravity);	
 				_animator.Play(Animator.StringToHash("Jump"));
+				Messenger.Broadcast("play jump");
 			}
 			else if(!_controller.isGrounded)
 			{
@@ -187,6 +188,7 @@ public class PlayerMovement : MonoBehaviour
 							normalizedHorizontalSpeed = -3;
 						_velocity.y = Mathf.Sqrt(jumpHeight*-gravity);	
 						_animator.Play(Animator.StringToHash("Jump"));
+						Messenger.Broadcast("play jump");
 					}
 				}
 			}
