@@ -24,9 +24,10 @@ public class CharacterController2D : MonoBehaviour
 		{
 			float delta = axis == 0 ? deltaMovement.x : deltaMovement.y;
 			transform.position += axis == 0 ? new Vector3(delta, 0, 0) : new Vector3(0, delta, 0);
-			foreach (BoxCollider2D solid in BoxCollider2D.Enabled(false).Where(b => b != box && b.Overlaps(box)).ToArray())
+			foreach (BoxCollider2D solid in BoxCollider2D.Enabled(false))
 			{
-				if (!solid.Overlaps(box)) continue;
+				// Checked box by box: stopping at one box may already clear the next.
+				if (solid == box || !solid.Overlaps(box)) continue;
 				float half = (axis == 0 ? box.size.x : box.size.y) / 2;
 				float stop = delta > 0 ? solid.Min(axis) - half : solid.Max(axis) + half;
 				Vector3 p = transform.position;
