@@ -12,6 +12,7 @@ public class Obtainables : MonoBehaviour {
 	private BoxCollider2D _boxCollider;
 	private TrailRenderer trail;
 	private Animator _animator;
+	private IEnumerator _getAnim;
 
 	// Use this for initialization
 	void Start () {
@@ -44,7 +45,7 @@ public class Obtainables : MonoBehaviour {
                 Messenger.Broadcast("play coin");
                 trail.enabled = true;
                 _animator.enabled = false;
-                StartCoroutine(GetAnim());
+                StartCoroutine(_getAnim = GetAnim());
             }
             else if(gameObject.tag == "Clock")
             {
@@ -59,7 +60,7 @@ public class Obtainables : MonoBehaviour {
                 Messenger.Broadcast<int>("up time",(int)bonusTime);
                 _animator.enabled = false;
                 trail.enabled = true;
-                StartCoroutine(GetAnim());
+                StartCoroutine(_getAnim = GetAnim());
             }
         }
 	}
@@ -72,7 +73,8 @@ public class Obtainables : MonoBehaviour {
 	}
 	public void Activate()
 	{
-		StopCoroutine(GetAnim());
+		if(_getAnim != null)
+			StopCoroutine(_getAnim);
 		// The item is reset to its parent's origin, so any movement during collection is undone.
 		transform.localPosition = Vector3.zero;
 		_spriteRenderer.enabled=true;
@@ -81,7 +83,7 @@ public class Obtainables : MonoBehaviour {
 	}
 	void Deactivate()
 	{
-		StopCoroutine(GetAnim());
+		StopCoroutine(_getAnim);
 		trail.enabled = false;
 		_spriteRenderer.enabled=false;
 		_boxCollider.enabled=false;

@@ -72,6 +72,7 @@ public class PlayerMovement : MonoBehaviour
 			if(Input.GetKeyDown(KeyCode.Z) || Input.GetKeyDown(KeyCode.Space))
 			{
 				_up = true;
+				_jumpUp = true;
 			    // A wall jump is armed only on the frame jump is pressed while airborne beside a
 			    // wall. Holding the key does not re-arm it.
 			    if(((_hitRight || _hitLeft) && !_controller.isGrounded))
@@ -81,8 +82,9 @@ public class PlayerMovement : MonoBehaviour
 			{
 				_up = true;
 			}
-			else if((Input.GetKey(KeyCode.Z)|| Input.GetKey(KeyCode.Space)) && _controller.isGrounded)
+			else if((Input.GetKey(KeyCode.Z)|| Input.GetKey(KeyCode.Space)) && _controller.isGrounded && !_jumpUp)
 			{
+				// Holding on the ground does not jump again, once a fixed step has seen the press.
 				_up = false;
 			}
 			else if(Input.GetKeyUp(KeyCode.Z)|| Input.GetKeyUp(KeyCode.Space))
@@ -97,6 +99,7 @@ public class PlayerMovement : MonoBehaviour
 	}
 	void FixedUpdate(){
 		 _velocity = _controller.velocity;
+		_jumpUp = false;
 		// Clearing vertical velocity on the ground stops gravity from accumulating while standing.
 		if(_controller.isGrounded)
 			_velocity.y = 0;

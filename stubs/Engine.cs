@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine's player loop, for the host (example/) that plays Unity's part:
-// it registers scenes built in code, loads them and runs frames of 0.02 s with the keys held.
+// it registers scenes built in code, loads them and runs frames of 0.02 s with the keys held. A
+// frame may skip the fixed step, as Unity's do when they come faster than the physics rate.
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -33,13 +34,13 @@ namespace UnityEngine
 			SceneManager.Loaded(name);
 		}
 
-		public static void Frame(IEnumerable<KeyCode> held)
+		public static void Frame(IEnumerable<KeyCode> held, bool fixedStep = true)
 		{
 			Input.Next(held);
 			frame++;
 			Each(b => Awake(b));
 			Each(b => { if (b.enabled && !b.started) { b.started = true; if (b.Call("Start") is IEnumerator e) b.StartCoroutine(e); } });
-			Each(b => { if (b.enabled && b.started) b.Call("FixedUpdate"); });
+			if (fixedStep) Each(b => { if (b.enabled && b.started) b.Call("FixedUpdate"); });
 			Each(b => { if (b.enabled && b.started) b.Call("Update"); });
 			foreach (Routine r in routines.ToArray())
 			{

@@ -107,6 +107,12 @@ public class GameTests
 	public void ArrowsRunJumpFallSlideAndWallJump()
 	{
 		StartGame();
+		// A jump pressed on the ground holds through a frame with no fixed step.
+		Engine.Frame(new[] { KeyCode.Z });
+		Engine.Frame(new[] { KeyCode.Z }, false);
+		Play("Z 4");
+		Assert.True(Point("player")[1] > 0.5f);
+		Play("- 30");
 		Play("RightArrow 5");
 		Assert.Equal("Run", Field("anim"));
 		Play("- 20");
