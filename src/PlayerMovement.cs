@@ -16,10 +16,10 @@ public class PlayerMovement : MonoBehaviour
 	private RaycastHit2D _lastControllerColliderHit;
 	private Vector3 _velocity;
 	private Transform maxSprite;
-	private float _runSpeedTemp;
+	private float _baseRunSpeed;
 	private RaycastHit2D _hitRight;
 	private RaycastHit2D _hitLeft;
-	private bool _jumpFlag = false;
+	private bool _wallJumpArmed = false;
 	private bool _jumpUp=false,_right=false,_left=false,_up=false,_run=false;
 	
 
@@ -29,11 +29,11 @@ public class PlayerMovement : MonoBehaviour
 		maxSprite = transform.Find("Max");
 		_animator = maxSprite.GetComponent<Animator>();
 		_controller = GetComponent<CharacterController2D>();
-		_runSpeedTemp = runSpeed;
+		_baseRunSpeed = runSpeed;
 		_controller.onControllerCollidedEvent += onControllerCollider;
 		_controller.onTriggerEnterEvent += onTriggerEnterEvent;
 		_controller.onTriggerExitEvent += onTriggerExitEvent;
-		_jumpFlag = false;
+		_wallJumpArmed = false;
 		
 		
 	}
@@ -76,7 +76,7 @@ public class PlayerMovement : MonoBehaviour
 			    // A wall jump is armed only on the frame jump is pressed while airborne beside a
 			    // wall. Holding the key does not re-arm it.
 			    if(((_hitRight || _hitLeft) && !_controller.isGrounded))
-				    _jumpFlag = true;
+				    _wallJumpArmed = true;
 			}
 			else if((Input.GetKey(KeyCode.Z)|| Input.GetKey(KeyCode.Space)) && !_controller.isGrounded)
 			{
@@ -182,9 +182,9 @@ public class PlayerMovement : MonoBehaviour
 			{
 				if(_hitRight || _hitLeft)
 				{
-					if(_jumpFlag)
+					if(_wallJumpArmed)
 					{
-						_jumpFlag = false;
+						_wallJumpArmed = false;
 						if(_hitLeft)
 							normalizedHorizontalSpeed = 3;
 						else
@@ -199,7 +199,7 @@ public class PlayerMovement : MonoBehaviour
 		}
         else if(!_controller.isGrounded && _velocity.y > 0)
         {
-            _velocity.y = -0f;
+            _velocity.y = 0f;
         }
         if(_velocity.y < 0 && !_hitRight && !_hitLeft)
         {
@@ -211,7 +211,7 @@ public class PlayerMovement : MonoBehaviour
         }
         else
         {
-        	runSpeed = _runSpeedTemp;
+        	runSpeed = _baseRunSpeed;
         }
 		float smoothedMovementFactor = _controller.isGrounded ? groundDamping : inAirDamping;
 		// The speed eases toward its target by a fraction of the gap each step. At a 0.02 s step
