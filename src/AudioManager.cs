@@ -28,13 +28,13 @@ public class AudioManager : MonoBehaviour {
 		Messenger.AddListener<bool>("bgm mute",muteBGM);
 		Messenger.AddListener<bool>("sfx mute",muteSFX);
     }
-    void muteSFX(bool x)
+    void muteSFX(bool muted)
     {
-    	sfxMute = x;
+    	sfxMute = muted;
     }
-    void muteBGM(bool x)
+    void muteBGM(bool muted)
     {
-    	bgmMute = x;
+    	bgmMute = muted;
     }
 
 	void playBGM()

@@ -24,12 +24,12 @@ public class FloorManager : MonoBehaviour {
 	{
 		levelClearCount++;
 	}
-	void removeLevel(int x)
+	void removeLevel(int levelNo)
 	{
 		// The last tier re-adds every index, including ones still in the pool, and Remove only
 		// drops the first match, so the duplicates go first.
 		removeDuplicates();
-		availableLevels.Remove(x);
+		availableLevels.Remove(levelNo);
 		availableLevels.TrimExcess();
 	}
 	void removeDuplicates()
